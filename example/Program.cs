@@ -8,12 +8,12 @@ using Pelrenor.PersonalISOGEN.ISOGENControlPanel.XamlUtilities;
 namespace Example
 {
     /// <summary>
-    /// Holds the path that the Browse button writes. It starts empty, not null, as BrowseBehaviour
-    /// reads it before the dialog opens.
+    /// Holds the path that the Browse button writes. It starts null, which BrowseBehaviour reads
+    /// as an empty path.
     /// </summary>
     public class ExampleViewModel
     {
-        public string Path { get; set; } = "";
+        public string Path { get; set; }
     }
 
     /// <summary>

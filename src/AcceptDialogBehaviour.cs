@@ -5,8 +5,8 @@ using System.Windows;
 namespace Pelrenor.PersonalISOGEN.ISOGENControlPanel.XamlUtilities
 {
     /// <summary>
-    /// Clicking the element sets its window's DialogResult to true, then closes or hides the window
-    /// according to Close.
+    /// Clicking the element sets its window's DialogResult to true and closes the window, or, with
+    /// Close false, only hides it.
     /// </summary>
     public static class AcceptDialogBehaviour
     {
@@ -49,10 +49,13 @@ namespace Pelrenor.PersonalISOGEN.ISOGENControlPanel.XamlUtilities
             var control = (UIElement)sender;
             var owner = Window.GetWindow(control);
             // WPF allows DialogResult only on a window opened with ShowDialog; otherwise it
-            // throws.
-            owner.DialogResult = true;
+            // throws. Setting it closes the window, so it is set only on the close path. Hiding a
+            // modal dialog ends ShowDialog with a false result and keeps the instance.
             if (GetClose(control))
+            {
+                owner.DialogResult = true;
                 owner.Close();
+            }
             else
                 owner.Hide();
         }

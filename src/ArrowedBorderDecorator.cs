@@ -33,8 +33,8 @@ namespace Pelrenor.PersonalISOGEN.ISOGENControlPanel.XamlUtilities
         public static readonly DependencyProperty BorderBrushProperty = Border.BorderBrushProperty.AddOwner(typeof(ArrowedBorderDecorator), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsRender));
         public static readonly DependencyProperty BorderThicknessProperty = Border.BorderThicknessProperty.AddOwner(typeof(ArrowedBorderDecorator), new FrameworkPropertyMetadata(new Thickness(1), FrameworkPropertyMetadataOptions.AffectsRender));
         public static readonly DependencyProperty BackgroundProperty = Border.BackgroundProperty.AddOwner(typeof(ArrowedBorderDecorator), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsRender));
-        public static readonly DependencyProperty ArrowSizeProperty = DependencyProperty.Register("ArrowSize", typeof(Size), typeof(ArrowedBorderDecorator), new PropertyMetadata(new Size(10, 10)));
-        public static readonly DependencyProperty ArrowPositionProperty = DependencyProperty.RegisterAttached("ArrowPosition", typeof(ArrowPosition), typeof(ArrowedBorderDecorator), new FrameworkPropertyMetadata(ArrowPosition.Left, FrameworkPropertyMetadataOptions.AffectsRender));
+        public static readonly DependencyProperty ArrowSizeProperty = DependencyProperty.Register("ArrowSize", typeof(Size), typeof(ArrowedBorderDecorator), new FrameworkPropertyMetadata(new Size(10, 10), FrameworkPropertyMetadataOptions.AffectsMeasure | FrameworkPropertyMetadataOptions.AffectsArrange | FrameworkPropertyMetadataOptions.AffectsRender));
+        public static readonly DependencyProperty ArrowPositionProperty = DependencyProperty.RegisterAttached("ArrowPosition", typeof(ArrowPosition), typeof(ArrowedBorderDecorator), new FrameworkPropertyMetadata(ArrowPosition.Left, FrameworkPropertyMetadataOptions.AffectsMeasure | FrameworkPropertyMetadataOptions.AffectsArrange | FrameworkPropertyMetadataOptions.AffectsRender));
 
         /// <summary>
         /// The child is offered the constraint minus the border and arrow, clamped at zero because

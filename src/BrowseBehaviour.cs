@@ -179,10 +179,11 @@ namespace Pelrenor.PersonalISOGEN.ISOGENControlPanel.XamlUtilities
 
         /// <summary>
         /// Keeps the part before the first invalid path character. Example: "C:\temp\a|b.txt"
-        /// becomes "C:\temp\a".
+        /// becomes "C:\temp\a". A null path, as from a bound property not set yet, becomes "".
         /// </summary>
         private static string GetValidPath(string path)
         {
+            path = path ?? "";
             var invalidPathChars = new List<char>(Path.GetInvalidPathChars());
 
             for (int i = 0; i < path.Length; i++)

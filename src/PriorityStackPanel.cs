@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
@@ -22,7 +23,7 @@ namespace Pelrenor.PersonalISOGEN.ISOGENControlPanel.XamlUtilities
         /// </summary>
         /// <param name="element">Target element.</param>
         /// <param name="value">Priority.</param>
-        public static void SetSizingPriorityProperty(DependencyObject element, int value)
+        public static void SetSizingPriority(DependencyObject element, int value)
         {
             element.SetValue(SizingPriorityProperty, value);
         }
@@ -32,7 +33,7 @@ namespace Pelrenor.PersonalISOGEN.ISOGENControlPanel.XamlUtilities
         /// </summary>
         /// <param name="element">Target element.</param>
         /// <returns>The sizing priority of the specified element.</returns>
-        public static int GetSizingPriorityProperty(DependencyObject element)
+        public static int GetSizingPriority(DependencyObject element)
         {
             return (int)element.GetValue(SizingPriorityProperty);
         }
@@ -60,7 +61,7 @@ namespace Pelrenor.PersonalISOGEN.ISOGENControlPanel.XamlUtilities
 
             foreach (UIElement child in this.Children)
             {
-                int priority = GetSizingPriorityProperty(child);
+                int priority = GetSizingPriority(child);
                 if (!prioritisedChildren.ContainsKey(priority))
                 {
                     prioritisedChildren.Add(priority, new List<UIElement>());
@@ -75,6 +76,7 @@ namespace Pelrenor.PersonalISOGEN.ISOGENControlPanel.XamlUtilities
         {
             // The highest priority is measured first, each child against what is left after the
             // ones before it, so lower-priority children get only the remaining space.
+            var usedSize = new Size();
             foreach (List<UIElement> children in prioritisedChildren.Values.Reverse())
             {
                 foreach (UIElement child in children)
@@ -86,11 +88,15 @@ namespace Pelrenor.PersonalISOGEN.ISOGENControlPanel.XamlUtilities
                     {
                         double remainingHeight = constraint.Height - child.DesiredSize.Height;
                         constraint.Height = remainingHeight < 0 ? 0 : remainingHeight;
+                        usedSize.Width = Math.Max(usedSize.Width, child.DesiredSize.Width);
+                        usedSize.Height += child.DesiredSize.Height;
                     }
                     else
                     {
                         double remainingWidth = constraint.Width - child.DesiredSize.Width;
                         constraint.Width = remainingWidth < 0 ? 0 : remainingWidth;
+                        usedSize.Width += child.DesiredSize.Width;
+                        usedSize.Height = Math.Max(usedSize.Height, child.DesiredSize.Height);
                     }
 
                     // Once either dimension reaches zero, the remaining children are not measured
@@ -107,9 +113,9 @@ namespace Pelrenor.PersonalISOGEN.ISOGENControlPanel.XamlUtilities
                 }
             }
 
-            // The space left over is returned rather than the total used; an infinite constraint
-            // stays infinite after subtraction.
-            return constraint;
+            // The space the measured children use is returned: their sizes added along the
+            // orientation and the largest across it, so an infinite constraint gives a finite size.
+            return usedSize;
         }
     }
 }

@@ -1,4 +1,5 @@
 using System.Windows;
+using System.Windows.Media;
 
 namespace Pelrenor.PersonalISOGEN.ISOGENControlPanel.XamlUtilities
 {
@@ -51,10 +52,12 @@ namespace Pelrenor.PersonalISOGEN.ISOGENControlPanel.XamlUtilities
             FrameworkElement obj = d as FrameworkElement;
             if (obj != null)
             {
-                // Example: with screens 1080 and 768 pixels high and a factor of 0.5, MaxHeight is
-                // 384. The default factor of NaN gives a NaN MaxHeight. Screen bounds are pixels,
-                // not scaled for DPI.
-                obj.MaxHeight = smallestScreenHeight * GetHeightFactor(obj);
+                // Example: with screens 1080 and 768 pixels high, a factor of 0.5 and 100% scaling,
+                // MaxHeight is 384. Screen bounds are pixels, so they are divided by the DPI scale
+                // to give device-independent units. The default factor of NaN leaves MaxHeight
+                // unlimited.
+                obj.MaxHeight = double.IsNaN(GetHeightFactor(obj)) ? double.PositiveInfinity
+                    : smallestScreenHeight / VisualTreeHelper.GetDpi(obj).DpiScaleY * GetHeightFactor(obj);
             }
         }
     }
