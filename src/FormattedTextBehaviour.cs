@@ -43,16 +43,16 @@ namespace Pelrenor.PersonalISOGEN.ISOGENControlPanel.XamlUtilities
         private static void FormattedTextChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             // Only TextBlock targets are handled; any other element is ignored.
-            var tornado = d as TextBlock;
+            var textBlock = d as TextBlock;
 
-            if (tornado == null)
+            if (textBlock == null)
             {
                 return;
             }
 
             // Old inlines are cleared first so that each new value replaces the content instead of
             // appending to it.
-            tornado.Inlines.Clear();
+            textBlock.Inlines.Clear();
 
             // Text starting with the RTF header is parsed as rich text; anything else is shown as
             // plain text. A null value makes ToString throw.
@@ -79,19 +79,19 @@ namespace Pelrenor.PersonalISOGEN.ISOGENControlPanel.XamlUtilities
                             List<Inline> inlines = new List<Inline>(paragraph.Inlines);
                             foreach (Inline inline in inlines)
                             {
-                                tornado.Inlines.Add(inline);
+                                textBlock.Inlines.Add(inline);
                             }
 
                             // A newline is added after every paragraph, so the output always ends
                             // with a trailing line break.
-                            tornado.Inlines.Add(new Run("\n"));
+                            textBlock.Inlines.Add(new Run("\n"));
                         }
                     }
                 }
             }
             else
             {
-                tornado.Text = e.NewValue.ToString();
+                textBlock.Text = e.NewValue.ToString();
             }
         }
     }
