@@ -236,10 +236,10 @@ namespace Pelrenor.PersonalISOGEN.ISOGENControlPanel.XamlUtilities
         private static String AddLocaleFolder(String basePath)
         {
             //->Get Locale information
-            var cultureInfo = String.Format("{0:0000}", CultureInfo.CurrentCulture.LCID & 1023);
+            var localeFolder = String.Format("{0:0000}", CultureInfo.CurrentCulture.LCID & 1023);
 
             //->Build full file path
-            var fullFilePath = Path.Combine(basePath, cultureInfo);
+            var fullFilePath = Path.Combine(basePath, localeFolder);
             if (Directory.Exists(fullFilePath))
                 return fullFilePath;
             else
@@ -256,10 +256,10 @@ namespace Pelrenor.PersonalISOGEN.ISOGENControlPanel.XamlUtilities
             // Returns the first non-empty BasePath walking upwards, or null.
             if (sender != null)
             {
-                string filename = GetBasePath(sender);
-                if (!string.IsNullOrEmpty(filename))
+                string basePath = GetBasePath(sender);
+                if (!string.IsNullOrEmpty(basePath))
                 {
-                    return GetBasePath(sender);
+                    return basePath;
                 }
                 return FindBasePath(GetParent(sender));
             }
