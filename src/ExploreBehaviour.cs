@@ -81,11 +81,11 @@ namespace Pelrenor.PersonalISOGEN.ISOGENControlPanel.XamlUtilities
         /// </summary>
         private static void ControlClick(Object sender, RoutedEventArgs e)
         {
-            var cmd = (UIElement)sender;
+            var control = (UIElement)sender;
 
             var start = new ProcessStartInfo
             {
-                FileName = ExploreBehaviour.GetPath(cmd),
+                FileName = ExploreBehaviour.GetPath(control),
                 UseShellExecute = true,
                 Verb = "open"
             };
