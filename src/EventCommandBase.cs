@@ -11,29 +11,29 @@ namespace Pelrenor.PersonalISOGEN.ISOGENControlPanel.XamlUtilities
     /// <cmd:EventCommand Command="{Binding FileLoaded}" EventName="Drop" />
     /// 
     /// </summary>
-    public class EventCommandBase<Ttarget, TeventHander, TeventArgs> where Ttarget : UIElement
+    public class EventCommandBase<Ttarget, TeventHandler, TeventArgs> where Ttarget : UIElement
     {
         //->A behaviour can subscribe to any .NET event,
         //->based on the EventName.   
         public static readonly DependencyProperty EventNameProperty =
-                                DependencyProperty.RegisterAttached("EventName", typeof(string), typeof(EventCommandBase<Ttarget, TeventHander, TeventArgs>), null);
+                                DependencyProperty.RegisterAttached("EventName", typeof(string), typeof(EventCommandBase<Ttarget, TeventHandler, TeventArgs>), null);
 
         /// <summary>
         /// Holds the per-element behaviour created on the first Command or CommandParameter
         /// assignment, so later assignments reuse it instead of subscribing to the event again.
         /// </summary>
         public static readonly DependencyProperty EventCommandBehaviourProperty =
-                                DependencyProperty.RegisterAttached("EventCommandBehaviour", typeof(object), typeof(EventCommandBase<Ttarget, TeventHander, TeventArgs>), null);
+                                DependencyProperty.RegisterAttached("EventCommandBehaviour", typeof(object), typeof(EventCommandBase<Ttarget, TeventHandler, TeventArgs>), null);
 
         //->This DependencyProerty handles the command that will get triggered
         //->by the .NET event 
         public static readonly DependencyProperty CommandProperty =
-                                DependencyProperty.RegisterAttached("Command", typeof(ICommand), typeof(EventCommandBase<Ttarget, TeventHander, TeventArgs>),
+                                DependencyProperty.RegisterAttached("Command", typeof(ICommand), typeof(EventCommandBase<Ttarget, TeventHandler, TeventArgs>),
                                         new FrameworkPropertyMetadata((ICommand)null, CommandChanged));
 
         //->This DependencyProperty handles any parameters the command needs to execute
         public static readonly DependencyProperty CommandParameterProperty = DependencyProperty.RegisterAttached(
-                                            "CommandParameter", typeof(object), typeof(EventCommandBase<Ttarget, TeventHander, TeventArgs>), new FrameworkPropertyMetadata(null, CommandParameterChanged));
+                                            "CommandParameter", typeof(object), typeof(EventCommandBase<Ttarget, TeventHandler, TeventArgs>), new FrameworkPropertyMetadata(null, CommandParameterChanged));
 
         /// <summary>
         /// Protected: derived classes only fix the generic arguments, and all use goes through the
@@ -63,7 +63,7 @@ namespace Pelrenor.PersonalISOGEN.ISOGENControlPanel.XamlUtilities
             var element = d as Ttarget;
             if (null != element)
             {
-                SimpleEventCommandBehaviour<Ttarget, TeventHander, TeventArgs> self = GetOrCreateBehavior(element);
+                SimpleEventCommandBehaviour<Ttarget, TeventHandler, TeventArgs> self = GetOrCreateBehavior(element);
                 self.Command = e.NewValue as ICommand;
             }
         }
@@ -87,7 +87,7 @@ namespace Pelrenor.PersonalISOGEN.ISOGENControlPanel.XamlUtilities
             var element = d as Ttarget;
             if (null != element)
             {
-                SimpleEventCommandBehaviour<Ttarget, TeventHander, TeventArgs> self = GetOrCreateBehavior(element);
+                SimpleEventCommandBehaviour<Ttarget, TeventHandler, TeventArgs> self = GetOrCreateBehavior(element);
                 self.CommandParameter = e.NewValue;
             }
         }
@@ -107,7 +107,7 @@ namespace Pelrenor.PersonalISOGEN.ISOGENControlPanel.XamlUtilities
         public static object GetEventCommandBehaviour(DependencyObject dependencyObject)
         {
             // Returns null when the stored value is not a behaviour with these type arguments.
-            return dependencyObject.GetValue(EventCommandBehaviourProperty) as SimpleEventCommandBehaviour<Ttarget, TeventHander, TeventArgs>;
+            return dependencyObject.GetValue(EventCommandBehaviourProperty) as SimpleEventCommandBehaviour<Ttarget, TeventHandler, TeventArgs>;
         }
 
         public static void SetEventCommandBehaviour(DependencyObject dependencyObject, object value)
@@ -119,9 +119,9 @@ namespace Pelrenor.PersonalISOGEN.ISOGENControlPanel.XamlUtilities
         /// EventName is read only when the behaviour is first created. Changing it afterwards does
         /// not move the subscription to another event.
         /// </summary>
-        private static SimpleEventCommandBehaviour<Ttarget, TeventHander, TeventArgs> GetOrCreateBehavior(Ttarget target)
+        private static SimpleEventCommandBehaviour<Ttarget, TeventHandler, TeventArgs> GetOrCreateBehavior(Ttarget target)
         {
-            SimpleEventCommandBehaviour<Ttarget, TeventHander, TeventArgs> behavior = target.GetValue(EventCommandBehaviourProperty) as SimpleEventCommandBehaviour<Ttarget, TeventHander, TeventArgs>;
+            SimpleEventCommandBehaviour<Ttarget, TeventHandler, TeventArgs> behavior = target.GetValue(EventCommandBehaviourProperty) as SimpleEventCommandBehaviour<Ttarget, TeventHandler, TeventArgs>;
 
             if (null == behavior)
             {
@@ -132,7 +132,7 @@ namespace Pelrenor.PersonalISOGEN.ISOGENControlPanel.XamlUtilities
                     throw new System.ArgumentException("Missing EventName property on " + target.GetType());
                 }
 
-                behavior = new SimpleEventCommandBehaviour<Ttarget, TeventHander, TeventArgs>(target, eventName);
+                behavior = new SimpleEventCommandBehaviour<Ttarget, TeventHandler, TeventArgs>(target, eventName);
                 // The behaviour is cached on the element, so one element gets one behaviour per
                 // set of type arguments.
                 target.SetValue(EventCommandBehaviourProperty, behavior);
